@@ -93,7 +93,7 @@ namespace Obbemex.BelveTia.AcquisitionComponent
             }
             set
             {
-
+                _Coder.JuvenileMode = value;
             }
         }
 
