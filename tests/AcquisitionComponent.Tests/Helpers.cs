@@ -104,6 +104,10 @@ namespace Obbemex.BelveTia.AcquisitionComponent.Tests
     internal sealed class Prompts : IDisposable
     {
         public readonly List<string> Shown = new List<string>();
+        /// <summary>
+        /// Runs as each prompt is found, before it is answered.
+        /// </summary>
+        public Action OnPrompt;
         private readonly Timer _Timer = new Timer();
 
         public Prompts(params DialogResult[] answers)
@@ -114,6 +118,7 @@ namespace Obbemex.BelveTia.AcquisitionComponent.Tests
                 Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && (f.GetType().Name == "MessageBoxForm"));
                 if (box == null) return;
                 Shown.Add(box.Text + "|" + Dialog.Field<string>(box, "msgbox_text"));
+                if (OnPrompt != null) OnPrompt();
                 box.DialogResult = answers[Math.Min(Shown.Count, answers.Length) - 1];
             };
             _Timer.Start();

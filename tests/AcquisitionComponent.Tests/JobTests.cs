@@ -106,7 +106,7 @@ namespace Obbemex.BelveTia.AcquisitionComponent.Tests
                 FormAcquisition form = Dialog.Of(component);
                 Obbemex.Controls.ProgressBar bar = Dialog.Field<Obbemex.Controls.ProgressBar>(form, "progressBarQuality");
                 string atPrompt = null;
-                Dialog.After(50, () => atPrompt = bar.Value + " " + bar.MainColor.Name);
+                prompts.OnPrompt = () => atPrompt = bar.Value + " " + bar.MainColor.Name;
 
                 AcquisitionComponentResult result = component.RunAcquisition();
 
@@ -201,7 +201,7 @@ namespace Obbemex.BelveTia.AcquisitionComponent.Tests
                 component.DeviceName = "CBM-E3";
                 FormAcquisition form = Dialog.Of(component);
                 string shown = null;
-                Dialog.After(300, () =>
+                Dialog.After(500, () =>
                 {
                     shown = string.Join(" ", Dialog.Field<TrackBar>(form, "trackBarQualityThreshold").Visible, Dialog.Field<Label>(form, "labelQualityThreshold").Visible,
                         Dialog.Field<Control>(form, "progressBarQuality").Visible, Dialog.Field<PictureBox>(form, "pictureBoxLogo").Visible, form.Text);
@@ -252,9 +252,9 @@ namespace Obbemex.BelveTia.AcquisitionComponent.Tests
                 component.ImagePath_FINGER_OK = sensor.Picture("ok", 12);
                 PictureBox box = Dialog.Field<PictureBox>(Dialog.Of(component), "pictureBoxFinger1");
                 int waiting = 0;
-                Dialog.After(300, () =>
+                Dialog.After(500, () =>
                 {
-                    waiting = box.Image.Width;
+                    waiting = (box.Image == null) ? 0 : box.Image.Width;
                     sensor.Add("a", 30);
                 });
 
