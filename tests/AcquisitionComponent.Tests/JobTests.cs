@@ -187,6 +187,36 @@ namespace Obbemex.BelveTia.AcquisitionComponent.Tests
         }
 
         [Fact]
+        public void LaterCallsOnOneComponentCaptureAnew()
+        {
+            using (Sensor sensor = new Sensor())
+            {
+                sensor.Add("a", 30);
+                sensor.Add("b", 30, Sensor.SIZE, 2);
+                sensor.Add("c", 30, Sensor.SIZE, 4);
+                byte[] frame = sensor.Add("d", 30, Sensor.SIZE, 3);
+                AcquisitionComponent component = new AcquisitionComponent();
+                component.DeviceName = "CBM-E3";
+                PictureBox box = Dialog.Field<PictureBox>(Dialog.Of(component), "pictureBoxFinger1");
+
+                AcquisitionComponentResult enrolment = component.RunAcquisition();
+                Point placed = box.Location;
+                VerifyResult verify = component.VerifyAcquisition(enrolment.Template);
+                Dialog.After(300, () => Dialog.Field<Button>(Dialog.Of(component), "buttonStop").PerformClick());
+                Assert.Equal(-26, component.RunAcquisition().Status);
+                sensor.Add("e", 30);
+                AcquisitionComponentResult after = component.RunAcquisition();
+
+                Assert.Equal(0, enrolment.Status);
+                Assert.Equal(0, verify.AcquisitionResult.Status);
+                Assert.Equal(frame, verify.AcquisitionResult.ImageBuffer);
+                Assert.InRange(verify.AuthenticateScore, 90, 100);
+                Assert.Equal(0, after.Status);
+                Assert.Equal(placed, box.Location);
+            }
+        }
+
+        [Fact]
         public void DialogSettingsShapeTheDialog()
         {
             using (Sensor sensor = new Sensor())

@@ -182,7 +182,6 @@ namespace Obbemex.BelveTia.AcquisitionComponent
             this.Name = "FormAcquisition";
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
             this.Text = "Acquisition";
-            this.Shown += new System.EventHandler(this.FormAcquisition_Shown);
             this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.FormAcquisition_FormClosing);
             ((System.ComponentModel.ISupportInitialize)(this.pictureBoxFinger1)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.pictureBoxFinger2)).EndInit();

@@ -342,6 +342,11 @@ namespace Obbemex.BelveTia.AcquisitionComponent
         /// </summary>
         private bool _ModeQualityBar = true;
 
+        /// <summary>
+        /// Whether the boxes carry the shift of a device whose product name starts with CBM.
+        /// </summary>
+        private bool _ModeCBM;
+
         private bool _LiveImage = true;
 
         /// <summary>
@@ -374,6 +379,10 @@ namespace Obbemex.BelveTia.AcquisitionComponent
         public FormAcquisition()
         {
             InitializeComponent();
+            // The acquisition is posted from Shown, so it starts once ShowDialog has returned from
+            // raising Shown; Mono marks Shown raised only then, and the Close at the end of the
+            // acquisition has to clear that mark for the next ShowDialog to raise Shown again.
+            Shown += (sender, e) => BeginInvoke(new EventHandler(FormAcquisition_Shown), sender, e);
 
             _AcquisitionDevice = new AcquisitionDevice();
 
@@ -475,6 +484,10 @@ namespace Obbemex.BelveTia.AcquisitionComponent
                 // narrower box stays centred on its old spot. This runs after SetDisplay, so the
                 // shift is added to the layout SetDisplay produced.
                 int diffPositionX = 32;
+                // The shift is made once: later runs with the same device keep the boxes where
+                // the first run put them.
+                if (_ModeCBM) diffPositionX = 0;
+                _ModeCBM = true;
                 this.pictureBoxFinger1.Location = new System.Drawing.Point(pictureBoxFinger1.Location.X + diffPositionX, pictureBoxFinger1.Location.Y);
                 this.pictureBoxFinger1.Size = new System.Drawing.Size(115, 180);
 
@@ -968,6 +981,13 @@ namespace Obbemex.BelveTia.AcquisitionComponent
             // ShowDialog blocks until the form closes. The whole acquisition and retry loop runs
             // inside FormAcquisition_Shown, and the result returned is the one from the last
             // attempt.
+            // Each run starts as a retry pass does, from capture index 0 with cleared boxes and a
+            // fresh result, so an earlier run's state and the result it returned stay untouched.
+            _ImageNumber = 0;
+            pictureBoxFinger1.Image = null;
+            pictureBoxFinger2.Image = null;
+            pictureBoxFinger3.Image = null;
+            _AcquisitionComponentResult = new AcquisitionComponentResult();
             ShowDialog();
             return _AcquisitionComponentResult;
         }
