@@ -557,11 +557,7 @@ namespace Obbemex.BelveTia.AcquisitionComponent
                 // _ImageNumber must restart at 0, or the image and finger events run past the
                 // third box and throw. A fresh result drops the template, buffer and status of the
                 // rejected attempt.
-                _ImageNumber = 0;
-                pictureBoxFinger1.Image = null;
-                pictureBoxFinger2.Image = null;
-                pictureBoxFinger3.Image = null;
-                _AcquisitionComponentResult = new AcquisitionComponentResult();
+                ResetAcquisition();
             }
             // This ends ShowDialog in RunAcquisition. FormClosing then finds _AcquisitionIsRunning
             // already false, so no cancel is sent.
@@ -983,13 +979,21 @@ namespace Obbemex.BelveTia.AcquisitionComponent
             // attempt.
             // Each run starts as a retry pass does, from capture index 0 with cleared boxes and a
             // fresh result, so an earlier run's state and the result it returned stay untouched.
+            ResetAcquisition();
+            ShowDialog();
+            return _AcquisitionComponentResult;
+        }
+
+        /// <summary>
+        /// Restart from the first capture, with cleared boxes and a fresh result.
+        /// </summary>
+        private void ResetAcquisition()
+        {
             _ImageNumber = 0;
             pictureBoxFinger1.Image = null;
             pictureBoxFinger2.Image = null;
             pictureBoxFinger3.Image = null;
             _AcquisitionComponentResult = new AcquisitionComponentResult();
-            ShowDialog();
-            return _AcquisitionComponentResult;
         }
 
         /// <summary>
