@@ -113,7 +113,8 @@ namespace Obbemex.BelveTia.AcquisitionComponent.Tests
                 VerifyResult result = new AcquisitionComponent().VerifyAcquisition(new byte[] { 1, 2, 3 });
 
                 Assert.Contains("BelveTiaException", Assert.Single(prompts.Shown));
-                Assert.Equal(0, result.AcquisitionResult.Status);
+                // The capture succeeded, but the result carries the matcher's error code.
+                Assert.Equal(-1300, result.AcquisitionResult.Status);
                 Assert.Equal(-1, result.AuthenticateScore);
             }
         }

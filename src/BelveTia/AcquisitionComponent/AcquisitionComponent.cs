@@ -318,8 +318,10 @@ namespace Obbemex.BelveTia.AcquisitionComponent
             }
             catch (Exception e)
             {
-                // Exceptions are shown in a dialog instead of being rethrown, so the caller gets
-                // whatever result has been filled in up to that point.
+                // Exceptions are shown in a dialog instead of being rethrown. The result then
+                // carries a failure status, the BelveTiaException's code or -1, never success.
+                BelveTiaException mke = e as BelveTiaException;
+                func_rslt.AcquisitionResult.Status = (mke != null) ? mke.ErrorCode : -1;
                 MessageBox.Show(e.ToString());
             }
             return func_rslt;

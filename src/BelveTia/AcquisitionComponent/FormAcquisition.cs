@@ -990,9 +990,15 @@ namespace Obbemex.BelveTia.AcquisitionComponent
         private void ResetAcquisition()
         {
             _ImageNumber = 0;
+            // With live images the boxes hold this form's own frames, released once cleared;
+            // status pictures stay with the fields that hold them.
+            Image[] frames = { pictureBoxFinger1.Image, pictureBoxFinger2.Image, pictureBoxFinger3.Image };
             pictureBoxFinger1.Image = null;
             pictureBoxFinger2.Image = null;
             pictureBoxFinger3.Image = null;
+            if (_LiveImage)
+                foreach (Image frame in frames)
+                    if (frame != null) frame.Dispose();
             _AcquisitionComponentResult = new AcquisitionComponentResult();
         }
 
@@ -1026,14 +1032,14 @@ namespace Obbemex.BelveTia.AcquisitionComponent
         /// <param name="height">Image buffer height</param>
         private Bitmap CreateGreyscaleBitmap(byte[] buffer, int width, int height)
         {
-            // buffer must hold width × height bytes, one per pixel, row after row. The single
-            // Marshal.Copy ignores row padding, and Format8bppIndexed rows are padded to a
-            // multiple of 4 bytes. Rows line up only when width is a multiple of 4; for example, a
-            // width of 256 gives a 256-byte stride.
+            // buffer must hold width × height bytes, one per pixel, row after row. The rows of
+            // Format8bppIndexed are padded to a multiple of 4 bytes, so each row is copied to the
+            // start of its stride; for example, a width of 130 gives a 132-byte stride.
             Bitmap b = new Bitmap(width, height, System.Drawing.Imaging.PixelFormat.Format8bppIndexed);
             System.Drawing.Imaging.BitmapData bd = b.LockBits(new System.Drawing.Rectangle(0, 0, width, height), System.Drawing.Imaging.ImageLockMode.ReadWrite, System.Drawing.Imaging.PixelFormat.Format8bppIndexed);
-            // copy image data
-            Marshal.Copy(buffer, 0, bd.Scan0, (width * height));
+            // copy image data, row by row
+            for (int y = 0; y < height; y++)
+                Marshal.Copy(buffer, y * width, bd.Scan0 + y * bd.Stride, width);
 
             //  unlock memory
             b.UnlockBits(bd);
