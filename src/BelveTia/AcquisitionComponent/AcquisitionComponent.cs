@@ -320,8 +320,8 @@ namespace Obbemex.BelveTia.AcquisitionComponent
             {
                 // Exceptions are shown in a dialog instead of being rethrown. The result then
                 // carries a failure status, the BelveTiaException's code or -1, never success.
-                BelveTiaException mke = e as BelveTiaException;
-                func_rslt.AcquisitionResult.Status = (mke != null) ? mke.ErrorCode : -1;
+                BelveTiaException sdkException = e as BelveTiaException;
+                func_rslt.AcquisitionResult.Status = (sdkException != null) ? sdkException.ErrorCode : -1;
                 MessageBox.Show(e.ToString());
             }
             return func_rslt;

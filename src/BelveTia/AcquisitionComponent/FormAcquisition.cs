@@ -394,7 +394,7 @@ namespace Obbemex.BelveTia.AcquisitionComponent
             // Reading Handle creates the window handle of the first box if needed. Display stays
             // on it until _AcquisitionDevice_EnrolmentEvent moves it or FormAcquisition_Shown sets
             // it to 0 for status pictures.
-            _AcquisitionDevice.Display = (IntPtr)pictureBoxFinger1.Handle;
+            _AcquisitionDevice.Display = pictureBoxFinger1.Handle;
 
             _Coder = new Coder();
             //Default coder parameters
@@ -437,7 +437,7 @@ namespace Obbemex.BelveTia.AcquisitionComponent
             {
                 // Display is set to 0. The boxes are then filled only from the status pictures
                 // chosen in _AcquisitionDevice_FingerEvent.
-                _AcquisitionDevice.Display = (IntPtr)0;
+                _AcquisitionDevice.Display = IntPtr.Zero;
                 // Only configured paths are loaded. A path that is set but unreadable makes
                 // Image.FromFile throw here, outside the loop's try block. Unset pictures stay
                 // null and rely on the fallbacks in _AcquisitionDevice_FingerEvent.
@@ -462,14 +462,11 @@ namespace Obbemex.BelveTia.AcquisitionComponent
             }
 
             //Modify GUI
-            bool tmpbool = false;
             // ImageLocation is set only when LogoPath named an existing file. A null location
             // means the logo area is removed from the layout.
-            if (pictureBoxLogo.ImageLocation != null)
-                tmpbool = true;
             // SetDisplay must run before the device-specific box sizes below, because its
             // consolidation step measures the width of pictureBoxFinger2 to shrink the form.
-            SetDisplay(_Consolidation, tmpbool);
+            SetDisplay(_Consolidation, pictureBoxLogo.ImageLocation != null);
 
             //Acquisition
             bool bCancelRetry = false;
@@ -504,7 +501,7 @@ namespace Obbemex.BelveTia.AcquisitionComponent
                 this.pictureBoxFinger3.Size = new System.Drawing.Size(180, 180);
             }
 
-            // Each pass runs one acquisition. The loop ends on an BelveTiaException, when retry is
+            // Each pass runs one acquisition. The loop ends on a BelveTiaException, when retry is
             // off, when quality reaches the threshold, or when the user cancels the prompt. Any
             // other outcome, including a non-success status, leads to the retry prompt.
             while (true)
@@ -515,11 +512,11 @@ namespace Obbemex.BelveTia.AcquisitionComponent
                         StartNonConsolidateAcquisition();
                     else StartConsolidateAcquisition();
                 }
-                catch (BelveTiaException mke)
+                catch (BelveTiaException sdkException)
                 {
                     // The error code of the exception replaces the status and quality is forced to
                     // 0. No retry is offered after an exception.
-                    _AcquisitionComponentResult.Status = mke.ErrorCode;
+                    _AcquisitionComponentResult.Status = sdkException.ErrorCode;
                     _AcquisitionComponentResult.Quality = 0;
                     break;
                 }
