@@ -5,7 +5,7 @@ using Xunit;
 namespace Obbemex.BelveTia.AcquisitionComponent.Tests
 {
     /// <summary>
-    /// The rules and error paths that the jobs rest on.
+    /// The rules and error paths that those uses rest on.
     /// </summary>
     public class RuleTests
     {

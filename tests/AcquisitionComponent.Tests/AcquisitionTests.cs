@@ -9,9 +9,9 @@ using Xunit;
 namespace Obbemex.BelveTia.AcquisitionComponent.Tests
 {
     /// <summary>
-    /// One test a job of the component, started by the calls a COM client makes.
+    /// One test for each use of the component, started by the calls a COM client makes.
     /// </summary>
-    public class JobTests
+    public class AcquisitionTests
     {
         [Fact]
         public void EnrolFromThreeCapturesKeepsTheBestAndItsScore()
